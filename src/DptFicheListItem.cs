@@ -5,6 +5,71 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
+/// Style keys for the point-of-interest tile: the pin's colour, the picture shown when the item has
+/// none, and the availability tag's colours.
+/// </summary>
+public class DptFicheListItemStyle : InfosEnum
+{
+	// Defines the style values and description used to customize each part of an object from this class
+	public DptFicheListItemStyle(string name, InfosType type, string desc) : base(name, type, desc,
+		Template.Departemental)
+	{
+	}
+	public override EnumerationType GetEnumType()
+	{
+		return EnumerationType.Style;
+	}
+
+	public override string GetRefClassName()
+	{
+		return "DptFicheListItem";
+	}
+
+	public override MenuType GetMenuType()
+	{
+		return MenuType.MenuItem;
+	}
+
+	public static DptFicheListItemStyle Color = new DptFicheListItemStyle("DptFicheListItem_color", InfosType.Color, "Couleur du picto");
+	public static DptFicheListItemStyle NoImage = new DptFicheListItemStyle("DptFicheListItem_noImage", InfosType.Image, "Image affichée quand la fiche n’en a pas, retaillée pour remplir le bloc en conservant le ratio");
+	public static DptFicheListItemStyle ColorUnknown = new DptFicheListItemStyle("DptFicheListItem_colorUnknown", InfosType.Color, "Couleur de la disponibilité non renseignée");
+	public static DptFicheListItemStyle ColorOpen = new DptFicheListItemStyle("DptFicheListItem_colorOpen", InfosType.Color, "Couleur de la disponibilité ouverte");
+	public static DptFicheListItemStyle ColorClose = new DptFicheListItemStyle("DptFicheListItem_colorClose", InfosType.Color, "Couleur de la disponibilité fermée");
+}
+
+/// <summary>
+/// Data keys read from a point of interest's content: its town, its images and its medias with
+/// their url.
+/// </summary>
+public class DptFicheListItemData : InfosEnum
+{
+	// Defines the data values and description used to customize each part of an object from this class
+	public DptFicheListItemData(string name, InfosType type, string desc) : base(name, type, desc,
+		Template.Departemental)
+	{
+	}
+	public override EnumerationType GetEnumType()
+	{
+		return EnumerationType.Data;
+	}
+
+	public override string GetRefClassName()
+	{
+		return "DptFicheListItem";
+	}
+
+	public override MenuType GetMenuType()
+	{
+		return MenuType.MenuItem;
+	}
+
+	public static DptFicheListItemData City = new DptFicheListItemData("city", InfosType.Text, "Commune");
+	public static DptFicheListItemData Images = new DptFicheListItemData("images", InfosType.List, "Liste des url des images");
+	public static DptFicheListItemData Medias = new DptFicheListItemData("medias", InfosType.List, "Liste des médias");
+	public static DptFicheListItemData Medias_URL = new DptFicheListItemData("url", InfosType.Text, "Url d’un média");
+}
+
+/// <summary>
 /// List tile for one point of interest: thumbnail, title, town and today's availability tag,
 /// switching between a full card and a compact pin-and-title row through Resize.
 /// </summary>

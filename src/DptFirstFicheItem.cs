@@ -103,8 +103,7 @@ public class DptFirstFicheItem : MonoBehaviour, IMenu<DptFirstFicheItemStyle, Dp
     public IEnumerator Resize(Vector2 targetSize, float animDuration = 0.5f)
     {
         Vector2 imageNewSize = new Vector2(170, 170) * DepartementalMenuManager.ScreenScale;
-        // Unlike the other default values, this position is not multiplied by ScreenScale.
-        Vector2 imageNewPos = new Vector2(0, 33);
+        Vector2 imageNewPos = new Vector2(0, 33) * DepartementalMenuManager.ScreenScale;
         Vector2 textNewSize = new Vector2(170, 68) * DepartementalMenuManager.ScreenScale;
         Vector2 textNewPos = new Vector2(0, -100) * DepartementalMenuManager.ScreenScale;
         if (targetSize.y == 134 * DepartementalMenuManager.ScreenScale)
