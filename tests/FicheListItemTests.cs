@@ -78,7 +78,8 @@ public class FicheListItemTests : TileFixture
 
 		Assert.Equal(pTextureWidth, image.texture.width);
 		Assert.Equal(Color.white, image.color);
-		Assert.Equal(new Vector2(pWidth, pHeight), image.GetComponent<RectTransform>().sizeDelta, (a, b) => (a - b).x < 0.01f && (a - b).y < 0.01f);
+		Vector2 size = image.GetComponent<RectTransform>().sizeDelta;
+		Assert.Equal((pWidth, pHeight), (MathF.Round(size.x, 2), MathF.Round(size.y, 2)));
 	}
 
 	[Theory]

@@ -1,6 +1,4 @@
-using System.Collections;
 using System.IO;
-using SimpleJSON;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -78,9 +76,9 @@ public class FirstItemTests : TileFixture
 	[Fact]
 	public void OnClose_DestroysEitherTile()
 	{
-		MonoBehaviour first = First(style);
+		DptFirstFicheItem first = First(style);
 		DptFirstMenuSelectionItem selection = DptLayouts.FirstMenuSelectionItem();
-		first.StartCoroutine(((DptFirstFicheItem)first).OnClose());
+		first.StartCoroutine(first.OnClose());
 		selection.StartCoroutine(selection.OnClose());
 
 		Assert.True(first == null && selection == null);
