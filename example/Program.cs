@@ -36,11 +36,12 @@ foreach (JsonElement entry in input.GetProperty("nodes").EnumerateArray())
 GameObject menu = new GameObject("Menu", typeof(RectTransform));
 foreach (JsonElement entry in input.GetProperty("nodes").EnumerateArray())
 {
+	string id = entry.GetProperty("id").GetString();
 	string kind = entry.GetProperty("tile").GetString();
 	dynamic tile = kind == "fiche" ? DptLayouts.FicheListItem() : kind == "first" ? DptLayouts.FirstFicheItem() : DptLayouts.FirstMenuSelectionItem();
 	MonoBehaviour behaviour = tile;
-	Console.WriteLine($"=== {kind} « {entry.GetProperty("id").GetString()} »");
-	tile.Init(nodes[entry.GetProperty("id").GetString()], menu.transform, style);
+	Console.WriteLine($"=== {kind} « {id} »");
+	tile.Init(nodes[id], menu.transform, style);
 	Print("Init", behaviour);
 	behaviour.StartCoroutine(tile.OnOpen());
 	Print("OnOpen", behaviour);

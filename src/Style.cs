@@ -37,8 +37,9 @@ public class Style
 	// Sets the colour and size of the named text style, from the last style file loaded.
 	public static void ApplyOnText(string pName, Text pText)
 	{
-		pText.color = ParseColor((string)textStyles[pName]["color"]);
-		pText.fontSize = int.Parse((string)textStyles[pName]["size"]);
+		JSONNode textStyle = textStyles[pName];
+		pText.color = ParseColor((string)textStyle["color"]);
+		pText.fontSize = int.Parse((string)textStyle["size"]);
 	}
 
 	static Color ParseColor(string pHex)
