@@ -277,10 +277,11 @@ public class DptFicheListItem : MonoBehaviour, IMenu<DptFicheListItemStyle, DptF
 	
 	/// <summary>
 	/// Destroys the loaded texture, so it must only be called once this tile is done displaying it.
+	/// The style's no-image texture is shared by every tile and stays.
 	/// </summary>
 	public void FreeTexture()
 	{
-		if (rawImage.texture != null)
+		if (rawImage.texture != null && rawImage.texture != currentStyle?.GetTexture2D(DptFicheListItemStyle.NoImage))
 			Destroy(rawImage.texture);
 	}
 

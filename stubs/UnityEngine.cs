@@ -223,17 +223,24 @@ namespace UnityEngine
 		public Texture2D texture { get; internal set; }
 	}
 
-	// Loads PNGs from the Resources folder beside the program; null when there is none.
+	// Loads PNGs from the Resources folder beside the program, once each, so every caller shares
+	// the same asset; null when there is none.
 	public static class Resources
 	{
+		static readonly Dictionary<(Type, string), Object> loaded = new Dictionary<(Type, string), Object>();
+
 		public static T Load<T>(string pPath) where T : Object
 		{
+			if (loaded.TryGetValue((typeof(T), pPath), out Object asset))
+				return asset as T;
 			string file = Path.Combine(AppContext.BaseDirectory, "Resources", pPath + ".png");
 			if (!File.Exists(file))
 				return null;
 			Texture2D texture = new Texture2D(0, 0);
 			texture.LoadImage(File.ReadAllBytes(file));
-			return typeof(T) == typeof(Sprite) ? new Sprite { texture = texture } as T : texture as T;
+			asset = typeof(T) == typeof(Sprite) ? new Sprite { texture = texture } : texture;
+			loaded[(typeof(T), pPath)] = asset;
+			return asset as T;
 		}
 	}
 

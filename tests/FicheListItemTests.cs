@@ -136,14 +136,16 @@ public class FicheListItemTests : TileFixture
 	}
 
 	[Fact]
-	public void OnClose_FreesLoadedTexture()
+	public void OnClose_FreesLoadedTexture_KeepsSharedNoImage()
 	{
 		DptFicheListItem tile = Fiche("open", "{\"images\": [\"a/polignac.png\"]}");
-		RawImage image = Part<RawImage>(tile, "WhiteBackground/MediaMask/Image");
-		Texture texture = image.texture;
+		DptFicheListItem noImage = Fiche("open", "{}");
+		Texture texture = Part<RawImage>(tile, "WhiteBackground/MediaMask/Image").texture;
 
 		tile.StartCoroutine(tile.OnClose());
+		noImage.StartCoroutine(noImage.OnClose());
 
 		Assert.True(texture == null);
+		Assert.False(style.GetTexture2D(DptFicheListItemStyle.NoImage) == null);
 	}
 }
