@@ -209,14 +209,14 @@ public class DptFicheListItem : MonoBehaviour, IMenu<DptFicheListItemStyle, DptF
 			}
 		}
 
-		Transform rawImageGO = RectTr.Find("WhiteBackground/MediaMask/Image");
+		Transform rawImageTr = RectTr.Find("WhiteBackground/MediaMask/Image");
 
-		if (rawImageGO == null)
+		if (rawImageTr == null)
 		{
 			Debug.LogWarning("Le nœud « WhiteBackground/MediaMask/Image » n’est pas présent.");
 		}
 
-		rawImage = rawImageGO.GetComponent<RawImage>();
+		rawImage = rawImageTr.GetComponent<RawImage>();
 
 		if (rawImage == null)
 		{
@@ -393,7 +393,7 @@ public class DptFicheListItem : MonoBehaviour, IMenu<DptFicheListItemStyle, DptF
 			am.GetAvailablity(CurrentData);
 			if (RectTr.Find("Dispo").gameObject.activeInHierarchy)
 			{
-				Image imgE = RectTr.Find("Dispo").Find("Image").GetComponent<Image>();
+				Image imgExtended = RectTr.Find("Dispo").Find("Image").GetComponent<Image>();
 				Image imgReduced = RectTr.Find("PinSquare/Circle").GetComponent<Image>();
 				
 				group.AddAnimation(new
@@ -401,7 +401,7 @@ public class DptFicheListItem : MonoBehaviour, IMenu<DptFicheListItemStyle, DptF
 						0f));
 				// The compact pin's circle takes the tag's open, closed or unknown colour so the
 				// status stays visible once the tag is hidden.
-				imgReduced.color = imgE.color;
+				imgReduced.color = imgExtended.color;
 				
 			}
 			else
