@@ -157,7 +157,7 @@ public class DptFicheListItem : MonoBehaviour, IMenu<DptFicheListItemStyle, DptF
 			// the error is logged and the town text is left unchanged.
 			try
 			{
-				city.text = (string)CurrentData.ContentNode[DptFicheListItemData.City.Value];
+				city.text = CurrentData.ContentNode[DptFicheListItemData.City.Value];
 			}
 			catch
 			{
@@ -188,7 +188,7 @@ public class DptFicheListItem : MonoBehaviour, IMenu<DptFicheListItemStyle, DptF
 			for (int j = 0; j < images.Count; j++)
 			{
 				JSONNode url = images[j];
-				if (!medman.IsVideo((string)url))
+				if (!medman.IsVideo(url))
 				{
 					imageNode = url;
 					break;
@@ -201,7 +201,7 @@ public class DptFicheListItem : MonoBehaviour, IMenu<DptFicheListItemStyle, DptF
 			for (int j = 0; j < medias.Count; j++)
 			{
 				JSONNode url = medias[j][DptFicheListItemData.Medias_URL.Value];
-				if (!medman.IsVideo((string)url))
+				if (!medman.IsVideo(url))
 				{
 					imageNode = url;
 					break;
@@ -231,7 +231,7 @@ public class DptFicheListItem : MonoBehaviour, IMenu<DptFicheListItemStyle, DptF
 
 		// The path is computed before the null check on imageNode, so File.Exists only guards the
 		// branch; the no-image branch still runs when nothing was found.
-		string path = medman.GetThumbnailPath((string)imageNode);
+		string path = medman.GetThumbnailPath(imageNode);
 
 		if (imageNode != null && File.Exists(path))
 		{

@@ -90,7 +90,7 @@ public class DptFirstMenuSelectionItem : MonoBehaviour, IMenu<DptFirstMenuSelect
     bool IsLocal()
     {
         var point = CurrentData.MapObject as Point;
-        if ((CurrentData.MapObject as Point) != null)
+        if (point != null)
         {
             return point.GPSCoord.ToVector2() == Config.Other.TabCoord.ToVector2();
         }

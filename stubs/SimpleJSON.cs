@@ -32,7 +32,7 @@ namespace SimpleJSON
 		public IEnumerable<string> Keys => element.EnumerateObject().Select(p => p.Name);
 
 		// Throws for a missing entry or one that is not a string.
-		public static explicit operator string(JSONNode pNode) => pNode is null ? null : pNode.element.GetString();
+		public static implicit operator string(JSONNode pNode) => pNode is null ? null : pNode.element.GetString();
 
 		static bool IsMissing(JSONNode pNode) => pNode is null || pNode.element.ValueKind == JsonValueKind.Undefined;
 
