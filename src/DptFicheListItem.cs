@@ -327,7 +327,7 @@ public class DptFicheListItem : MonoBehaviour, IMenu<DptFicheListItemStyle, DptF
 			
 			group.AddAnimation(new
 				UIAnim_GoToPosition(animDuration, (RectTransform) RectTr.Find("PinSquare"),
-					new Vector2(0, 0) * DepartementalMenuManager.ScreenScale));
+					Vector2.zero));
 			
 			group.AddAnimation(new
 				UIAnim_ChangeSize(animDuration, (RectTransform) RectTr.Find("PinSquare"),

@@ -165,6 +165,6 @@ public class DptFirstFicheItem : MonoBehaviour, IMenu<DptFirstFicheItemStyle, Dp
         if (background.texture != null)
             Utils.FitRectTr(background, bgWrapper);
         else
-            background.color = new Color(0, 0, 0, 0);
+            background.color = Color.clear;
     }
 }

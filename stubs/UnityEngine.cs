@@ -184,6 +184,7 @@ namespace UnityEngine
 	public record struct Color(float r, float g, float b, float a = 1f)
 	{
 		public static Color white => new Color(1, 1, 1, 1);
+		public static Color clear => new Color(0, 0, 0, 0);
 
 		public static Color Lerp(Color pA, Color pB, float pT)
 		{
