@@ -480,11 +480,11 @@ public class DptFicheListItem : MonoBehaviour, IMenu<DptFicheListItemStyle, DptF
 				availableText.text = dispoText;
 				availableBackground.color = imageColor;
 
-				bool checkForCurrentAvailability = am.FatherHaveAvailbity(CurrentData);
+				bool fatherHasAvailability = am.FatherHaveAvailbity(CurrentData);
 
 				// This final SetActive overrides the earlier ones, so the tag is only visible when
 				// the parent has availability and today's status is not unavailable.
-				available.gameObject.SetActive(checkForCurrentAvailability && !isUnavailable);
+				available.gameObject.SetActive(fatherHasAvailability && !isUnavailable);
 				// Refreshing the fitters after changing the text and active state makes the tag
 				// resize to the new label.
 				available.GetComponent<ContentFitterRefresh>().RefreshContentFitters();
